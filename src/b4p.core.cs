@@ -26,7 +26,7 @@ namespace Dbasic
 
 		public b4p()
 		{
-			b4pdir = Path.GetDirectoryName(typeof(b4p).Assembly.Location);
+			b4pdir = AppDomain.CurrentDomain.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar);
 			Other = new Other(this);
 			CEnhancedObject.program = this;
 			initialize();
@@ -56,7 +56,7 @@ namespace Dbasic
 		// Names the sub and the error; the user may continue or quit.
 		public void ShowError(Exception e, string sub)
 		{
-			if (MessageBox.Show("An error occurred in sub " + sub.Substring(2).Replace('_', '.') + ".\r\n" + e.Message + "\r\nContinue?", "Chosa", MessageBoxButtons.YesNo, MessageBoxIcon.Hand) == DialogResult.No)
+			if (MessageBox.Show("An error occurred in sub " + sub.Replace("__main_", "main.") + ".\r\n" + e.Message + "\r\nContinue?", "Chosa", MessageBoxButtons.YesNo, MessageBoxIcon.Hand) == DialogResult.No)
 				Environment.Exit(1);
 		}
 

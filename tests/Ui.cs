@@ -57,7 +57,7 @@ namespace Chosa.Tests
 
 	public static class Ui
 	{
-		public static readonly string Dir = Path.GetDirectoryName(typeof(b4p).Assembly.Location);
+		public static readonly string Dir = AppDomain.CurrentDomain.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar);
 		static int skyViewPort;
 
 		// The SkyView stand-in, reached through the proxy setting as the program would reach the real service.

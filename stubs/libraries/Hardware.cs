@@ -13,10 +13,10 @@ namespace System
 		public void BackLightOn() { BackLight = true; }
 		public void BackLightNormal() { BackLight = false; }
 
-		// The Today screen covers the program: here its open windows are minimized.
+		// The Today screen covers the program: here its open windows are hidden.
 		public void ShowTodayScreen()
 		{
-			foreach (Form form in Application.OpenForms) form.WindowState = FormWindowState.Minimized;
+			foreach (Form form in new System.Collections.ArrayList(Application.OpenForms)) form.Hide();
 		}
 	}
 }
