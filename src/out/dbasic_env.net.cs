@@ -125,7 +125,7 @@ namespace Dbasic
         {
             try {
                 var__main_banner  = 
-  Other.SubString(var__main_banner, 1, (var__main_banner.Length-1)) + Other.SubString(var__main_banner, 1, 1);
+  Other.SubString(var__main_banner, 1, (var__main_banner.Length-1)) + Other.SubString(var__main_banner, 0, 1);
                 __main_labban.Text  =  var__main_banner ;
                 return "";
             } catch(Exception e) {
