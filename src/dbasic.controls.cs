@@ -263,7 +263,14 @@ namespace Dbasic.EnhancedControls
 		{
 			Form form = program.htControls[parent] as Form;
 			if (form == null) ((MenuItem)program.htControls[parent]).MenuItems.Add(this);
-			else (form.Menu ?? (form.Menu = new MainMenu())).MenuItems.Add(this);
+			else if (form.Menu != null) form.Menu.MenuItems.Add(this);
+			else
+			{
+				// the menu bar takes no room from the form's client area
+				Size client = form.ClientSize;
+				form.Menu = new MainMenu(new MenuItem[] { this });
+				form.ClientSize = client;
+			}
 		}
 
 		public void AddEvents() { Click += program.Event(name, "click"); }
