@@ -376,7 +376,7 @@ namespace Dbasic {
 				var__main_gb=((var__main_geo_lat==""?0:double.Parse(var__main_geo_lat,cul))/(var__main_rad==""?0:double.Parse(var__main_rad,cul))).ToString(cul);
 				var__main_gl=((var__main_geo_lon==""?0:double.Parse(var__main_geo_lon,cul))/(var__main_rad==""?0:double.Parse(var__main_rad,cul))).ToString(cul);
 				var__main_ep=((23.439291-0.0130042*(var__main_t==""?0:double.Parse(var__main_t,cul)))/(var__main_rad==""?0:double.Parse(var__main_rad,cul))).ToString(cul);
-				return (a.ToOADate()+2415018.5).ToString(cul);
+				return "";
 			}catch (Exception e){
 				ShowError(e,"__main_juliandate");
 				return "";

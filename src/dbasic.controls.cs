@@ -308,7 +308,7 @@ namespace Dbasic.EnhancedControls
 				{
 					string column = hasHeader ? header[i] : "Column" + i;
 					dataTable.Columns.Add(column);
-					TableStyles[0].GridColumnStyles.Add(new DataGridTextBoxColumn() { MappingName = column, HeaderText = column });
+					TableStyles[0].GridColumnStyles.Add(new Column() { MappingName = column, HeaderText = column });
 				}
 			}
 			for (int i = hasHeader ? 1 : 0; i < lines.Length; i++)
@@ -316,6 +316,12 @@ namespace Dbasic.EnhancedControls
 		}
 
 		public object GetCell(string column, int row, bool asText) { return dataTable.DefaultView[row][column]; }
+
+		// A negative width hides the column, as 0 does (Mono's grid fails on negative widths).
+		class Column : DataGridTextBoxColumn
+		{
+			public override int Width { get { return base.Width; } set { base.Width = Math.Max(0, value); } }
+		}
 	}
 
 	public static class CEnhancedObject

@@ -257,7 +257,7 @@ namespace Chosa.Tests
 				Assert.True(objects.Visible);
 				Assert.False(p.Get<TextBox>("txtobjinfo").Visible);
 				group.SelectedIndex = 5;
-				table.CurrentCell = new DataGridCell(2, 0);
+				table.CurrentCell = new DataGridCell(2, 2);
 				p.Click("buttobjenter");
 				Assert.Equal("M31", p.Get<TextBox>("txtposition").Text);
 				Assert.False(objects.Visible);

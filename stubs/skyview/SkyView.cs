@@ -57,17 +57,11 @@ namespace SkyView
                     for (int i = 1; i < lines.Length; i++)
                     {
                         string[] f = lines[i].Split(',');
-                        if (f.Length < 6 || f[2].Trim() == "") continue;
-                        try
-                        {
-                            string[] ra = f[4].Trim().Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
-                            string[] de = f[5].Trim().Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
-                            double raDeg = 15 * (double.Parse(ra[0], inv) + double.Parse(ra[1], inv) / 60 + double.Parse(ra[2], inv) / 3600);
-                            double sign = de[0].StartsWith("-") ? -1 : 1;
-                            double decDeg = sign * (Math.Abs(double.Parse(de[0], inv)) + double.Parse(de[1], inv) / 60 + double.Parse(de[2], inv) / 3600);
-                            names[Key(f[2])] = new double[] { raDeg, decDeg };
-                        }
-                        catch (Exception) { } // skip malformed lines
+                        string[] ra = f[4].Split(' '), de = f[5].Split(' ');
+                        double raDeg = 15 * (double.Parse(ra[0], inv) + double.Parse(ra[1], inv) / 60 + double.Parse(ra[2], inv) / 3600);
+                        double sign = de[0].StartsWith("-") ? -1 : 1;
+                        double decDeg = sign * (Math.Abs(double.Parse(de[0], inv)) + double.Parse(de[1], inv) / 60 + double.Parse(de[2], inv) / 3600);
+                        names[Key(f[2])] = new double[] { raDeg, decDeg };
                     }
                 }
             }
@@ -163,10 +157,8 @@ namespace SkyView
             if (!found)
                 return "<html><body>\n<p>Not found: " + WebUtility.HtmlEncode(position) + "</p>\n</body></html>\n";
 
-            int pixels;
-            if (!int.TryParse(Get(p, "pixels", "480").Split(',')[0], out pixels) || pixels < 1 || pixels > 4000) pixels = 480;
-            double size;
-            if (!double.TryParse(Get(p, "size", "1").Split(',')[0], NumberStyles.Float, inv, out size) || size <= 0) size = 1;
+            int pixels = int.Parse(Get(p, "pixels", "480"), inv);
+            double size = double.Parse(Get(p, "size", "1").Split(',')[0], inv);
             bool invert = Get(p, "Invert", "0") == "1";
 
             byte[] jpg = Render(ra, dec, size, pixels, invert);
