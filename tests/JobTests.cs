@@ -428,7 +428,7 @@ namespace Chosa.Tests
 				p.Click("mnuabout");
 				Assert.True(p.Get<Form>("frmabout").Visible);
 				Assert.StartsWith("Chosa\r\n", p.Get<Label>("lababout").Text);
-				p.Click("mnuhelp");
+				p.Sub("mnuhelp_click");
 				Assert.StartsWith("Type an object name", d.Last);
 			});
 		}
