@@ -53,6 +53,12 @@ namespace Dbasic
 
 		public EventHandler Event(string name, string evt) { return delegate { Run(name + "_" + evt); }; }
 
+		// A list's selection change runs "<name>_selectionchanged" with the index and the item's text.
+		public EventHandler Selection(string name, ListControl list, IList items)
+		{
+			return delegate { Run(name + "_selectionchanged", list.SelectedIndex.ToString(cul), list.SelectedIndex < 0 ? "" : items[list.SelectedIndex].ToString()); };
+		}
+
 		// Names the sub and the error; the user may continue or quit.
 		public void ShowError(Exception e, string sub)
 		{

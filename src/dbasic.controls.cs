@@ -204,7 +204,7 @@ namespace Dbasic.EnhancedControls
 
 		public void AddEvents()
 		{
-			SelectedIndexChanged += delegate { program.Run(name + "_selectionchanged", SelectedIndex.ToString(program.cul), SelectedIndex < 0 ? "" : Items[SelectedIndex].ToString()); };
+			SelectedIndexChanged += program.Selection(name, this, Items);
 		}
 	}
 
@@ -217,7 +217,7 @@ namespace Dbasic.EnhancedControls
 
 		public void AddEvents()
 		{
-			SelectedIndexChanged += delegate { program.Run(name + "_selectionchanged", SelectedIndex.ToString(program.cul), SelectedIndex < 0 ? "" : Items[SelectedIndex].ToString()); };
+			SelectedIndexChanged += program.Selection(name, this, Items);
 		}
 	}
 
