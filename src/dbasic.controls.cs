@@ -131,6 +131,13 @@ namespace Dbasic.EnhancedControls
 
 		public bool Transparent { set { if (value) BackColor = Color.Transparent; } }
 
+		// A PictureBox does not repaint on a text change; the button shows its Text, so it must.
+		protected override void OnTextChanged(EventArgs e)
+		{
+			base.OnTextChanged(e);
+			Invalidate();
+		}
+
 		protected override void OnPaint(PaintEventArgs e)
 		{
 			base.OnPaint(e);

@@ -319,8 +319,11 @@ namespace Chosa.Tests
 				Control head = p.Get<Control>("imgbutthead");
 				PictureBox orig = p.Get<PictureBox>("imgorig");
 				Bitmap start = new Bitmap(orig.Image);
+				int painted = 0;
+				head.Paint += delegate { painted++; };
 				p.Click("imgbuttzoomup");
 				Assert.Equal("M42 (100%)", head.Text);
+				Assert.True(painted > 0);
 				Assert.Equal(start.GetPixel(120 + 37, 120 + 50), Ui.Background(image).GetPixel(37, 13 + 50));
 				p.Click("imgbuttzoomdn");
 				p.Click("imgbuttzoomdn");
