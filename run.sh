@@ -15,4 +15,4 @@ for folder in "/program files/internet explorer" /windows; do
 	mkdir -p "$folder" 2>/dev/null && cp stubs/browser/iexplore.exe "$folder/" 2>/dev/null || true
 done
 sleep 1
-MONO_IOMAP=all http_proxy=http://127.0.0.1:$port mono src/bin/Debug/net48/chosa.exe
+MONO_IOMAP=all http_proxy=http://127.0.0.1:$port mono src/bin/Debug/net48/chosa.exe "$@"

@@ -17,9 +17,11 @@ namespace Dbasic
 	public partial class b4p
 	{
 		[STAThread]
-		static void Main()
+		static void Main(string[] args)
 		{
 			b4p program = new b4p();
+			// "device" starts the Pocket PC build, on the Hardware and NotifyIcon stand-ins.
+			if (args.Length > 0 && args[0] == "device") program.cPPC = "true";
 			((del0)program.htSubs["__main_app_start"])();
 			Application.Run(program.__main_frmmain);
 		}

@@ -37,7 +37,7 @@ namespace Chosa.Tests
 				Assert.Equal("34", p.var__main_geo_alt);
 				Assert.Equal("2000", p.Get<TextBox>("txtfocalln").Text);
 				Assert.Equal(new[] { "M31", "10.68,41.27" }, p.Get<ComboBox>("cmblast").Items.Cast<string>());
-			}, p =>
+			}, () =>
 			{
 				Write("chosa.ini", "13.405", "52.52", "1", "1", "0", "34", "2000", "25", "68", "-1", "0");
 				Write("lastview.ini", "M31", "10.68,41.27");
@@ -201,7 +201,7 @@ namespace Chosa.Tests
 				d.Answer("Yes", "Yes");
 				p.Click("mnuexit");
 				Assert.Equal(new[] { "M31", "Vega", "NGC 7000" }, File.ReadAllLines(Path.Combine(Ui.Dir, "lastview.ini")));
-			}, p => Write("lastview.ini", "M31", "Vega"));
+			}, () => Write("lastview.ini", "M31", "Vega"));
 		}
 
 		[Fact]
@@ -420,7 +420,7 @@ namespace Chosa.Tests
 				typeof(Timer).GetMethod("OnTick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(reminder, new object[] { EventArgs.Empty });
 				Assert.StartsWith("This copy of Chosa is not registered.", d.Last);
 				Assert.True(reminder.Enabled);
-			}, p => new Registry.Registry().SetStringValue("Software\\Chosa", "Owner", "CH-NOT-A-KEY"));
+			}, () => new Registry.Registry().SetStringValue("Software\\Chosa", "Owner", "CH-NOT-A-KEY"));
 		}
 
 		[Fact]
@@ -470,7 +470,7 @@ namespace Chosa.Tests
 				Assert.Equal(new[] { "0", "50", "0", "0" }, File.ReadAllLines(Path.Combine(Ui.Dir, "chosa.ini")).Take(4));
 				Assert.False(File.Exists(Path.Combine(Ui.Dir, "lastview.ini")));
 				Assert.Equal(Ui.Dir + "\\chosa.exe", new Registry.Registry().GetStringValue("Software\\Chosa", "Path"));
-			}, p => Write("lastview.ini", "M31"));
+			}, () => Write("lastview.ini", "M31"));
 		}
 
 		[Fact]
@@ -493,7 +493,7 @@ namespace Chosa.Tests
 				Assert.True(p.__main_hard.SIPEnabled);
 				typeof(Control).GetMethod("OnLostFocus", hidden).Invoke(position, new object[] { EventArgs.Empty });
 				Assert.False(p.__main_hard.SIPEnabled);
-			}, p => p.cPPC = "true");
+			}, null, "device");
 		}
 	}
 }

@@ -71,37 +71,42 @@ namespace Chosa.Tests
 		// No server: the proxy points at a port where nothing listens.
 		public static void NoServer() { WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:1"); }
 
-		// Starts the program as Main does, on a thread of its own, with nothing left beside it by an earlier run,
-		// runs the test and checks that no error box came up. before runs between new b4p() and app_start.
-		public static void Run(Action<b4p, Dialogs> test, Action<b4p> before = null)
+		// Starts the program through its own Main, with args, on a thread of its own, with nothing left beside it
+		// by an earlier run; once Main's message loop runs, runs the test and checks that no error box came up.
+		// before runs ahead of Main.
+		public static void Run(Action<b4p, Dialogs> test, Action before = null, params string[] args)
 		{
 			foreach (string file in new[] { "chosa.ini", "lastview.ini" }) File.Delete(Path.Combine(Dir, file));
 			if (Directory.Exists(Path.Combine(Dir, "dss"))) Directory.Delete(Path.Combine(Dir, "dss"), true);
 			Microsoft.Win32.Registry.CurrentUser.DeleteSubKeyTree("Software\\Chosa", false);
+			if (before != null) before();
 			Exception failure = null;
 			Thread thread = new Thread(() =>
 			{
-				b4p program = null;
 				Dialogs dialogs = new Dialogs();
-				try
+				System.Windows.Forms.Timer running = new System.Windows.Forms.Timer() { Interval = 1 };
+				running.Tick += delegate
 				{
-					program = new b4p();
-					if (before != null) before(program);
-					((del0)program.htSubs["__main_app_start"])();
-					Pump();
-					test(program, dialogs);
-					Assert.DoesNotContain(dialogs.Said, s => s.StartsWith("An error occurred"));
-				}
-				catch (Exception e) { failure = e; }
-				finally
-				{
-					dialogs.Dispose();
-					if (program != null)
+					running.Dispose();
+					b4p program = Dbasic.EnhancedControls.CEnhancedObject.program;
+					try
 					{
+						Pump();
+						test(program, dialogs);
+						Assert.DoesNotContain(dialogs.Said, s => s.StartsWith("An error occurred"));
+					}
+					catch (Exception e) { failure = e; }
+					finally
+					{
+						dialogs.Dispose();
 						program.__main_timerreg.Enabled = program.__main_timerbanner.Enabled = false;
 						foreach (object c in program.htControls.Values) if (c is Form) ((Form)c).Dispose();
+						Application.ExitThread();
 					}
-				}
+				};
+				running.Start();
+				try { typeof(b4p).GetMethod("Main", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { args }); }
+				catch (Exception e) { failure = failure ?? e; }
 			});
 			thread.SetApartmentState(ApartmentState.STA);
 			thread.Start();
@@ -122,7 +127,8 @@ namespace Chosa.Tests
 			object control = program.htControls["__main_" + name];
 			if (control is MenuItem) ((MenuItem)control).PerformClick();
 			else typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { EventArgs.Empty });
-			Pump();
+			// Closing the control panel ends Main's message loop, and Mono's DoEvents then never returns.
+			if (!program.__main_frmmain.IsDisposed) Pump();
 		}
 
 		public static string Sub(this b4p program, string name, params string[] args)
