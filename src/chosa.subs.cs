@@ -160,8 +160,8 @@ namespace Dbasic {
 			String b= "";
 			try {
 				a=(((double)__main_numradeg.Value+(double)__main_numramin.Value/60+(double)__main_numrasec.Value/3600)*15).ToString(cul);
-				b=(Math.Abs((double)__main_numdecdeg.Value)+(double)__main_numdecmin.Value/60+(double)__main_numdecsec.Value/3600).ToString(cul);
-				if (__main_numdecdeg.Value<0){
+				b=(Math.Abs((double)__main_numdecdeg.Value)+Math.Abs((double)__main_numdecmin.Value)/60+Math.Abs((double)__main_numdecsec.Value)/3600).ToString(cul);
+				if (__main_numdecdeg.Value<0 || __main_numdecdeg.Value==0 && (__main_numdecmin.Value<0 || __main_numdecmin.Value==0 && __main_numdecsec.Value<0)){
 					b=(-(b==""?0:double.Parse(b,cul))).ToString(cul);
 				}
 				__main_txtposition.Text=(Math.Round((a==""?0:double.Parse(a,cul)),4)).ToString(cul)+","+(Math.Round((b==""?0:double.Parse(b,cul)),4)).ToString(cul);

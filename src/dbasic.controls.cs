@@ -33,6 +33,7 @@ namespace Dbasic.EnhancedControls
 		{
 			set
 			{
+				if (fore != null) { foreGraphics.Dispose(); fore.Dispose(); }
 				fore = value ? new Bitmap(back.Width, back.Height) : null;
 				foreGraphics = value ? Graphics.FromImage(fore) : null;
 				if (value) foreGraphics.Clear(program.transColor);

@@ -18,7 +18,8 @@ namespace Dbasic
 		// "" gives no image; the file is read whole, so it is not kept open.
 		public Bitmap GetBitmapFromString(string file)
 		{
-			return file == "" ? null : new Bitmap(Image.FromStream(new MemoryStream(File.ReadAllBytes(Path.Combine(program.b4pdir, file)))));
+			if (file == "") return null;
+			using (Image image = Image.FromStream(new MemoryStream(File.ReadAllBytes(Path.Combine(program.b4pdir, file))))) return new Bitmap(image);
 		}
 
 		public Bitmap GetBitmapFromString(Bitmap image) { return image; }
@@ -27,12 +28,12 @@ namespace Dbasic
 
 		public string SubString(string s, int start, int count) { return s.Substring(start, count); }
 
-		public void Shell(string file, string arguments) { Process.Start(file, arguments); }
+		public void Shell(string file, string arguments) { using (Process.Start(file, arguments)) { } }
 
 		// Adds the full paths of the matching files to the ArrayList of that name; returns how many.
 		public int FileSearch(string list, string folder, string pattern)
 		{
-			string[] files = Directory.GetFiles(folder, pattern);
+			string[] files = Directory.GetFiles(Path.Combine(program.b4pdir, folder), pattern);
 			((ArrayList)program.htControls[list]).AddRange(files);
 			return files.Length;
 		}
@@ -48,7 +49,7 @@ namespace Dbasic
 			{
 				Control control = entry.Value as Control;
 				string key = (string)entry.Key;
-				if (control != null && key.StartsWith("__" + module + "_") && (form == "" || control.FindForm() == EnhancedControls.CEnhancedObject.GetControlStringOrRef(module, form)))
+				if (control != null && key.StartsWith(("__" + module + "_").ToLower(program.cul)) && (form == "" || control.FindForm() == EnhancedControls.CEnhancedObject.GetControlStringOrRef(module, form)))
 					names.Add(key.Substring(module.Length + 3));
 			}
 			return (string[])names.ToArray(typeof(string));

@@ -108,6 +108,11 @@ namespace Chosa.Tests
 				p.Click("imgbutteqtcancel");
 				Assert.False(p.Get<Panel>("panradec").Visible);
 				Assert.Equal("10.6833,-41.2692", p.Get<TextBox>("txtposition").Text);
+				Download(p, "10,-0.5");
+				p.Click("imgbuttrd");
+				Assert.Equal(new decimal[] { 0, -30, 0 }, spinners.Skip(3).Select(n => p.Get<NumericUpDown>(n).Value));
+				p.Click("imgbuttrdok");
+				Assert.Equal("10,-0.5", p.Get<TextBox>("txtposition").Text);
 			});
 		}
 

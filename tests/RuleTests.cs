@@ -54,6 +54,13 @@ namespace Chosa.Tests
 				p.Click("imgbuttview");
 				Assert.Equal(2, d.Said.Count(s => s.StartsWith("Connection error")));
 				Assert.Empty(Directory.GetFiles(Path.Combine(Ui.Dir, "dss")));
+				Ui.BrokenServer();
+				p.Click("imgbuttview");
+				Assert.Equal(3, d.Said.Count(s => s.StartsWith("Connection error")));
+				Assert.Empty(Directory.GetFiles(Path.Combine(Ui.Dir, "dss")));
+				Ui.SkyView();
+				p.Click("imgbuttview");
+				Assert.True(File.Exists(Ui.DssFile("M31-1-Linear-Grays-0-0.jpg")));
 			});
 		}
 
@@ -93,6 +100,8 @@ namespace Chosa.Tests
 				p.Sub("azimuth", (279.234583 / rad).ToString("R", inv), (38.783611 / rad).ToString("R", inv));
 				Assert.InRange(Number(p.var__main_az) * rad, 337.4870 - 1 / 60.0, 337.4870 + 1 / 60.0);
 				Assert.InRange(Number(p.var__main_ho) * rad, 4.7873 - 1 / 60.0, 4.7873 + 1 / 60.0);
+				// just past its upper transit, an object north of the zenith has its parallactic angle near 180°
+				Assert.InRange(Number(p.Sub("parallacticangle", (Number(p.var__main_sl) - 0.01).ToString("R", inv), (80 / rad).ToString("R", inv))) * rad, 170, 180);
 				typeof(b4p).GetMethod("__main_riseset", BindingFlags.Instance | BindingFlags.NonPublic)
 					.Invoke(p, new object[] { (101.287083 / rad).ToString("R", inv), (-16.716111 / rad).ToString("R", inv), "0", p.var__main_geo_alt });
 				Assert.InRange(Number(p.var__main_lrt), 19.5367 - 1 / 60.0, 19.5367 + 1 / 60.0);

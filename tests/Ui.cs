@@ -71,6 +71,29 @@ namespace Chosa.Tests
 		// No server: the proxy points at a port where nothing listens.
 		public static void NoServer() { WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:1"); }
 
+		// A server that names an image and then breaks the connection partway through it.
+		public static void BrokenServer()
+		{
+			System.Net.Sockets.TcpListener listener = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
+			listener.Start();
+			new Thread(() =>
+			{
+				for (int i = 0; i < 2; i++)
+				{
+					System.Net.Sockets.TcpClient client = listener.AcceptTcpClient();
+					StreamReader request = new StreamReader(client.GetStream());
+					bool query = request.ReadLine().Contains("runquery");
+					while (request.ReadLine() != "") { }
+					string body = query ? "x['_crval1']='20'\nx['_crval2']='30'\nx['_output_ql']='../broken.jpg'\n" : new string('x', 4000);
+					byte[] answer = System.Text.Encoding.ASCII.GetBytes(query ? "HTTP/1.0 200 OK\r\n\r\n" + body : "HTTP/1.1 200 OK\r\nTransfer-Encoding: chunked\r\n\r\nfa0\r\n" + body);
+					client.GetStream().Write(answer, 0, answer.Length);
+					client.Close();
+				}
+				listener.Stop();
+			}) { IsBackground = true }.Start();
+			WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port);
+		}
+
 		// Starts the program through its own Main, with args, on a thread of its own, with nothing left beside it
 		// by an earlier run; once Main's message loop runs, runs the test and checks that no error box came up.
 		// before runs ahead of Main.

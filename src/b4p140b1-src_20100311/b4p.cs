@@ -58,6 +58,9 @@ var__main_fp=(-(var__main_fp==""?0:double.Parse(var__main_fp,cul))).ToString(cul
 __main_numdecdeg.Value=((int)Math.Floor((double)(var__main_fp==""?0:double.Parse(var__main_fp,cul))));
 __main_numdecmin.Value=((int)Math.Floor((double)(var__main_f==""?0:double.Parse(var__main_f,cul))));
 __main_numdecsec.Value=((int)Math.Floor((double)(var__main_xp==""?0:double.Parse(var__main_xp,cul))));
+if((var__main_x==""?0:double.Parse(var__main_x,cul))<0 && __main_numdecdeg.Value==0){
+if(__main_numdecmin.Value>0){__main_numdecmin.Value=-__main_numdecmin.Value;}else{__main_numdecsec.Value=-__main_numdecsec.Value;}
+}//end if
 return "";
 } catch (Exception __r__1) {
 try {
@@ -213,6 +216,8 @@ __main_cmbobjgroup.SelectedIndex=0;
 __main_cmblast.Height=23;
 __main_numrotation.Minimum=-359;
 __main_numdecdeg.Minimum=-89;
+__main_numdecmin.Minimum=-59;
+__main_numdecsec.Minimum=-59;
 __main_numfov.Minimum=1;
 __main_setloupe("2");
 __main_labfov.Text=__main_labfov.Text + " [" + '°'.ToString(cul) + "]";

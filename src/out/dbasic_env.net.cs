@@ -23,6 +23,14 @@ namespace Dbasic
                     err__main_downloadfile = 0;
                     Cursor.Current  =  (bool.Parse("false" .ToLower(cul)) ? Cursors.WaitCursor : Cursors.Default) ;
                     var__main_geterr  =  "true" ;
+                    if (htStreams.Contains(((object)"_main_c1"))) {
+                        ((IStream)htStreams[((object)"_main_c1")]).Close();
+                        htStreams.Remove(((object)"_main_c1"));
+                        System.IO.File.Delete(System.IO.Path.Combine(b4pdir, var__main_localfile));
+                    }
+                    if (__main_response.Value != null) {
+                        __main_response.Close() ;
+                    }
                     MessageBox.Show("Connection error or device is offline. No image downloaded.", " Chosa DSS Access", MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1);
                     return "";
                 }
@@ -68,7 +76,7 @@ namespace Dbasic
                 if (!(CEnhancedObject.htShemotAzamim.Contains( __main_reader))) {
                     CEnhancedObject.htShemotAzamim.Add( __main_reader, "__main_reader");
                 }
-                htStreams.Add(((object)"_main_c1"),((object)  new CStreamRandom(System.IO.Path.Combine(b4pdir, var__main_localfile), System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.ReadWrite)));
+                htStreams.Add(((object)"_main_c1"),((object)  new CStreamRandom(System.IO.Path.Combine(b4pdir, var__main_localfile), System.IO.FileMode.Create, System.IO.FileAccess.ReadWrite)));
                 htControls.Remove(((object)"__main_writer"));
                 __main_writer  =  new BinaryFile.BinaryFile(((System.IO.Stream)htStreams[((object)"_main_c1")]), bool.Parse("False" .ToLower(cul))) ;
                 htControls.Add(((object)"__main_writer"),((object)  __main_writer));
@@ -260,6 +268,7 @@ namespace Dbasic
                 } else if (_flow3== "1") {
                     __main_imgbuttofflineview_click();
                 } else if (_flow3== "2") {
+                    if(__main_lstfiles.SelectedIndex < 0) { return "";};
                     __main_getimagedata((b4pdir + "\\dss\\" + __main_lstfiles.Items[(int)__main_lstfiles.SelectedIndex].ToString()).Replace(".jpg", ".idx"));
                     MessageBox.Show(var__main_img_data, " DSS Image", MessageBoxButtons.OK, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1);
                 }

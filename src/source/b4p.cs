@@ -401,7 +401,7 @@ namespace Dbasic {
 		}
 		private string __main_parallacticangle (string var__main_ra, string var__main_de){
 			try {
-				return (Math.Atan(Math.Sin((var__main_sl==""?0:double.Parse(var__main_sl,cul))-(var__main_ra==""?0:double.Parse(var__main_ra,cul)))/(Math.Tan(var__main_gb==""?0:double.Parse(var__main_gb,cul))*Math.Cos(var__main_de==""?0:double.Parse(var__main_de,cul))-Math.Sin(var__main_de==""?0:double.Parse(var__main_de,cul))*Math.Cos((var__main_sl==""?0:double.Parse(var__main_sl,cul))-(var__main_ra==""?0:double.Parse(var__main_ra,cul)))))).ToString(cul);
+				return (Math.Atan2(Math.Sin((var__main_sl==""?0:double.Parse(var__main_sl,cul))-(var__main_ra==""?0:double.Parse(var__main_ra,cul))),(Math.Tan(var__main_gb==""?0:double.Parse(var__main_gb,cul))*Math.Cos(var__main_de==""?0:double.Parse(var__main_de,cul))-Math.Sin(var__main_de==""?0:double.Parse(var__main_de,cul))*Math.Cos((var__main_sl==""?0:double.Parse(var__main_sl,cul))-(var__main_ra==""?0:double.Parse(var__main_ra,cul)))))).ToString(cul);
 			}catch (Exception e){
 				ShowError(e,"__main_parallacticangle");
 				return "";
