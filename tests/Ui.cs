@@ -4,6 +4,7 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
 using System.Runtime.ExceptionServices;
 using System.Threading;
@@ -74,13 +75,13 @@ namespace Chosa.Tests
 		// A server that names an image and then breaks the connection partway through it.
 		public static void BrokenServer()
 		{
-			System.Net.Sockets.TcpListener listener = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
+			TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
 			listener.Start();
 			new Thread(() =>
 			{
 				for (int i = 0; i < 2; i++)
 				{
-					System.Net.Sockets.TcpClient client = listener.AcceptTcpClient();
+					TcpClient client = listener.AcceptTcpClient();
 					StreamReader request = new StreamReader(client.GetStream());
 					bool query = request.ReadLine().Contains("runquery");
 					while (request.ReadLine() != "") { }
