@@ -4,7 +4,7 @@ namespace Dbasic {
     public partial class b4p {
 		private string __main_frmobjects_close (){
 			try {
-				if (__main_txtobjinfo.Visible.ToString(cul).ToLower(cul).ToLower(cul)=="true"){
+				if (__main_txtobjinfo.Visible.ToString(cul).ToLower(cul)=="true"){
 					__main_txtobjinfo.Visible=bool.Parse("false".ToLower(cul));
 					__main_frmobjects.cancelClose=true;
 				}
@@ -41,7 +41,7 @@ namespace Dbasic {
 					k=1;
 					__main_panmag.Visible=bool.Parse("false".ToLower(cul));
 					__main_hard.GCCollect();
-					if ((System.IO.File.Exists(System.IO.Path.Combine(b4pdir,var__main_dssfile))).ToString(cul).ToLower(cul).ToLower(cul)=="true"){
+					if ((System.IO.File.Exists(System.IO.Path.Combine(b4pdir,var__main_dssfile))).ToString(cul).ToLower(cul)=="true"){
 						__main_frmimage.drawImage(__main_frmimage.graphics,this.Other.GetBitmapFromString(var__main_dssfile),(int)(var__main_x1==""?0:double.Parse(var__main_x1,cul)),(int)(var__main_y1==""?0:double.Parse(var__main_y1,cul)),(int)(var__main_x2==""?0:double.Parse(var__main_x2,cul)),(int)(var__main_y2==""?0:double.Parse(var__main_y2,cul)));
 						__main_imgorig.MyBitmap=(this.Other.GetBitmapFromString(var__main_dssfile));
 						__main_imgbuttfov_click();
@@ -276,7 +276,7 @@ namespace Dbasic {
 				__main_imgbutthead.Text=(a==null?"":a).ToUpper(cul)+" ("+var__main_zoom+"%)";
 				__main_drawdssimage();
 				__main_frmimage.show();
-				__main_timerbanner.Enabled=bool.Parse(__main_labban.Visible.ToString(cul).ToLower(cul).ToLower(cul));
+				__main_timerbanner.Enabled=bool.Parse(__main_labban.Visible.ToString(cul).ToLower(cul));
 				return "";
 			}catch (Exception e){
 				ShowError(e,"__main_imgbuttofflineview_click");
@@ -310,9 +310,9 @@ namespace Dbasic {
 		}
 		private string __main_imgbuttinfo_click (){
 			try {
-				__main_timerbanner.Enabled=bool.Parse((!(__main_timerbanner.Enabled.ToString(cul).ToLower(cul).ToLower(cul)=="true")).ToString(cul).ToLower(cul).ToLower(cul));
-				__main_labban.Visible=bool.Parse((!(__main_labban.Visible.ToString(cul).ToLower(cul).ToLower(cul)=="true")).ToString(cul).ToLower(cul).ToLower(cul));
-				if (__main_imgpal.Visible.ToString(cul).ToLower(cul).ToLower(cul)=="true"){
+				__main_timerbanner.Enabled=bool.Parse((!(__main_timerbanner.Enabled.ToString(cul).ToLower(cul)=="true")).ToString(cul).ToLower(cul));
+				__main_labban.Visible=bool.Parse((!(__main_labban.Visible.ToString(cul).ToLower(cul)=="true")).ToString(cul).ToLower(cul));
+				if (__main_imgpal.Visible.ToString(cul).ToLower(cul)=="true"){
 					__main_imgpal.Visible=bool.Parse("false".ToLower(cul));
 				}
 				return "";
@@ -328,14 +328,14 @@ namespace Dbasic {
 			try {
 				var__main_position=__main_txtposition.Text;
 				var__main_size=(__main_numfov.Value).ToString(cul);
-				if ((__main_radmin.Checked).ToString(cul).ToLower(cul).ToLower(cul)=="true"){
+				if ((__main_radmin.Checked).ToString(cul).ToLower(cul)=="true"){
 					var__main_size=((var__main_size==""?0:double.Parse(var__main_size,cul))/60).ToString((a="N4".ToLower(cul)),cul);
 				}
-				if ((__main_radsec.Checked).ToString(cul).ToLower(cul).ToLower(cul)=="true"){
+				if ((__main_radsec.Checked).ToString(cul).ToLower(cul)=="true"){
 					var__main_size=((var__main_size==""?0:double.Parse(var__main_size,cul))/3600).ToString((b="N4".ToLower(cul)),cul);
 				}
 				var__main_rot=(__main_numrotation.Value).ToString(cul);
-				if ((__main_chkinvert.Checked).ToString(cul).ToLower(cul).ToLower(cul)=="true"){
+				if ((__main_chkinvert.Checked).ToString(cul).ToLower(cul)=="true"){
 					var__main_inv="1";var__main_invert="&Invert=1";
 				}else {
 					var__main_inv="0";var__main_invert="";
@@ -346,7 +346,7 @@ namespace Dbasic {
 					var__main_lut=("colortables/"+(__main_cmblut.Items[(int)(double)__main_cmblut.SelectedIndex]).ToString().ToLower(cul))+".bin";
 				}
 				var__main_scaling=(__main_cmbscaling.Items[(int)(double)__main_cmbscaling.SelectedIndex]).ToString();
-				if ((__main_chkgrid.Checked).ToString(cul).ToLower(cul).ToLower(cul)=="true"){
+				if ((__main_chkgrid.Checked).ToString(cul).ToLower(cul)=="true"){
 					c="&Grid=&Gridlabels=1";
 				}
 				var__main_dssfile=(b4pdir+"\\dss\\")+__main_txtposition.Text+"-"+var__main_size+"-"+var__main_scaling+"-"+(__main_cmblut.Items[(int)(double)__main_cmblut.SelectedIndex]).ToString()+"-"+var__main_rot+"-"+var__main_inv+".jpg";
@@ -362,7 +362,7 @@ namespace Dbasic {
 				__main_frmmain.line(__main_frmmain.graphics,134,164,228,176,System.Drawing.Color.FromArgb(-3750970),true,false);
 				var__main_palette="pal\\"+var__main_value+".gif";
 				__main_imgcol.MyBitmap=(this.Other.GetBitmapFromString(var__main_palette));
-				if (__main_chkinvert.Checked.ToString(cul).ToLower(cul).ToLower(cul)=="true"){
+				if (__main_chkinvert.Checked.ToString(cul).ToLower(cul)=="true"){
 					__main_imgcol.MyBitmap=(this.Other.GetBitmapFromString(__main_drp.FlipVertical(__main_imgcol.MyBitmap)));
 				}
 				return "";
@@ -391,7 +391,7 @@ namespace Dbasic {
 					var__main_zoom=var__main_minzoom;
 					__main_zoompicture("0");
 				}
-				__main_panmag.Visible=bool.Parse((!(__main_panmag.Visible.ToString(cul).ToLower(cul).ToLower(cul)=="true")).ToString(cul).ToLower(cul).ToLower(cul));
+				__main_panmag.Visible=bool.Parse((!(__main_panmag.Visible.ToString(cul).ToLower(cul)=="true")).ToString(cul).ToLower(cul));
 				__main_frmimage_mousemove(var__main_xc,var__main_yc);
 				return "";
 			}catch (Exception e){
@@ -418,7 +418,7 @@ namespace Dbasic {
 		}
 		private string __main_mnushowpalette_click (){
 			try {
-				__main_imgpal.Visible=bool.Parse((!(__main_imgpal.Visible.ToString(cul).ToLower(cul).ToLower(cul)=="true")).ToString(cul).ToLower(cul).ToLower(cul));
+				__main_imgpal.Visible=bool.Parse((!(__main_imgpal.Visible.ToString(cul).ToLower(cul)=="true")).ToString(cul).ToLower(cul));
 				if (__main_labban.Visible.ToString(cul).ToLower(cul)=="false"){
 					return "";
 				}
