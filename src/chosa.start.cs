@@ -14,11 +14,9 @@ var__main_y=((Math.Sin((var__main_d==""?0:double.Parse(var__main_d,cul))) * Math
 var__main_az=__main_atnq(var__main_x,var__main_z);
 var__main_ho=Math.Atan((var__main_y==""?0:double.Parse(var__main_y,cul)) / Math.Sqrt((var__main_x==""?0:double.Parse(var__main_x,cul)) * (var__main_x==""?0:double.Parse(var__main_x,cul)) + (var__main_z==""?0:double.Parse(var__main_z,cul)) * (var__main_z==""?0:double.Parse(var__main_z,cul)))).ToString(cul);
 return "";
-} catch (Exception __r__1) {
-try {
-ShowError(__r__1,"__main_azimuth");
+} catch (Exception e) {
+ShowError(e,"__main_azimuth");
 return "";
-}finally{}
 }
 }
 
@@ -34,11 +32,9 @@ __main_imginfopic.MyImageMode="ccenterimage";
 __main_imginfopic.MyImageMode="cstretchimage";
 }//end if
 return "";
-} catch (Exception __r__1) {
-try {
-ShowError(__r__1,"__main_imginfopic_click");
+} catch (Exception e) {
+ShowError(e,"__main_imginfopic_click");
 return "";
-}finally{}
 }
 }
 
@@ -62,11 +58,9 @@ if((var__main_x==""?0:double.Parse(var__main_x,cul))<0 && __main_numdecdeg.Value
 if(__main_numdecmin.Value>0){__main_numdecmin.Value=-__main_numdecmin.Value;}else{__main_numdecsec.Value=-__main_numdecsec.Value;}
 }//end if
 return "";
-} catch (Exception __r__1) {
-try {
-ShowError(__r__1,"__main_decde2numval");
+} catch (Exception e) {
+ShowError(e,"__main_decde2numval");
 return "";
-}finally{}
 }
 }
 
@@ -89,11 +83,9 @@ __main_hard.GCCollect();
 }//end if
 System.Windows.Forms.Cursor.Current=(("false".ToLower(cul))=="true")?System.Windows.Forms.Cursors.WaitCursor:System.Windows.Forms.Cursors.Default;
 return "";
-} catch (Exception __r__1) {
-try {
-ShowError(__r__1,"__main_exitprogram");
+} catch (Exception e) {
+ShowError(e,"__main_exitprogram");
 return "";
-}finally{}
 }
 }
 
@@ -103,11 +95,9 @@ private string __main_cmblast_selectionchanged(string var__main_index,string var
 try{
 __main_txtposition.Text=var__main_value;
 return "";
-} catch (Exception __r__1) {
-try {
-ShowError(__r__1,"__main_cmblast_selectionchanged");
+} catch (Exception e) {
+ShowError(e,"__main_cmblast_selectionchanged");
 return "";
-}finally{}
 }
 }
 
@@ -223,11 +213,9 @@ __main_setloupe("2");
 __main_labfov.Text=__main_labfov.Text + " [" + '°'.ToString(cul) + "]";
 System.Windows.Forms.Cursor.Current=(("false".ToLower(cul))=="true")?System.Windows.Forms.Cursors.WaitCursor:System.Windows.Forms.Cursors.Default;
 return "";
-} catch (Exception __r__1) {
-try {
-ShowError(__r__1,"__main_app_start");
+} catch (Exception e) {
+ShowError(e,"__main_app_start");
 return "";
-}finally{}
 }
 }
 
@@ -270,11 +258,9 @@ var__main_ltt=__main_hrs(((((var__main_lst==""?0:double.Parse(var__main_lst,cul)
 var__main_ltt=__main_hrs(((var__main_lrt==""?0:double.Parse(var__main_lrt,cul)) + ((var__main_lst==""?0:double.Parse(var__main_lst,cul)) - (var__main_lrt==""?0:double.Parse(var__main_lrt,cul))) / 2).ToString(cul));
 }//end if
 return "";
-} catch (Exception __r__1) {
-try {
-ShowError(__r__1,"__main_riseset");
+} catch (Exception e) {
+ShowError(e,"__main_riseset");
 return "";
-}finally{}
 }
 }
 
@@ -312,11 +298,9 @@ var__main_front=var__main_front + "Galactic:\r\n" + "  Long: " + (Math.Round((va
 __main_labinfo.Text=__main_labinfo.Text + var__main_front;
 __main_paninfo.Visible=(("true".ToLower(cul))=="true");
 return "";
-} catch (Exception __r__1) {
-try {
-ShowError(__r__1,"__main_imgbutthead_click");
+} catch (Exception e) {
+ShowError(e,"__main_imgbutthead_click");
 return "";
-}finally{}
 }
 }
 
