@@ -78,7 +78,7 @@ namespace Dbasic {
 		}
 		private string __main_ang (string var__main_x){
 			try {
-				return (((var__main_x==""?0:double.Parse(var__main_x,cul))-Math.Floor((double)((var__main_x==""?0:double.Parse(var__main_x,cul))/360))*360)).ToString(cul);
+				return (((var__main_x==""?0:double.Parse(var__main_x,cul))-Math.Floor(((var__main_x==""?0:double.Parse(var__main_x,cul))/360))*360)).ToString(cul);
 			}catch (Exception e){
 				ShowError(e,"__main_ang");
 				return "";
@@ -86,7 +86,7 @@ namespace Dbasic {
 		}
 		private string __main_hrs (string var__main_x){
 			try {
-				return (((var__main_x==""?0:double.Parse(var__main_x,cul))-Math.Floor((double)((var__main_x==""?0:double.Parse(var__main_x,cul))/24))*24)).ToString(cul);
+				return (((var__main_x==""?0:double.Parse(var__main_x,cul))-Math.Floor(((var__main_x==""?0:double.Parse(var__main_x,cul))/24))*24)).ToString(cul);
 			}catch (Exception e){
 				ShowError(e,"__main_hrs");
 				return "";
@@ -105,13 +105,13 @@ namespace Dbasic {
 				}else {
 					__main_imgpal.MyBitmap=(this.Other.GetBitmapFromString(new System.Drawing.Bitmap(__main_imgpalorig.MyBitmap)));
 				}
-				b=((string[])var__main_filedata)[8];
+				b=var__main_filedata[8];
 				if ((b==null?"":b).ToLower(cul)=="true"){
 					__main_imgpal.MyBitmap=(this.Other.GetBitmapFromString(__main_drp.FlipVertical(__main_imgpal.MyBitmap)));
 				}
 				__main_imgorig.MyBitmap=(this.Other.GetBitmapFromString(var__main_dssfile));
 				__main_frmimage.drawImage(__main_frmimage.graphics,this.Other.GetBitmapFromString(new System.Drawing.Bitmap(__main_imgorig.MyBitmap)),(int)(var__main_x1==""?0:double.Parse(var__main_x1,cul)),(int)(var__main_y1==""?0:double.Parse(var__main_y1,cul)),(int)(var__main_x2==""?0:double.Parse(var__main_x2,cul)),(int)(var__main_y2==""?0:double.Parse(var__main_y2,cul)));
-				a=((string[])var__main_filedata)[1];
+				a=var__main_filedata[1];
 				__main_imgbutthead.Text=(a==null?"":a).ToUpper(cul)+" ("+var__main_zoom+"%)";
 				return "";
 			}catch (Exception e){
@@ -143,12 +143,12 @@ namespace Dbasic {
 			String c= "";
 			try {
 				var__main_x=((var__main_x==""?0:double.Parse(var__main_x,cul))/15).ToString(cul);
-				a=(Math.Floor((double)(var__main_x==""?0:double.Parse(var__main_x,cul)))).ToString(cul);
+				a=(Math.Floor((var__main_x==""?0:double.Parse(var__main_x,cul)))).ToString(cul);
 				b=(((var__main_x==""?0:double.Parse(var__main_x,cul))-(a==""?0:double.Parse(a,cul)))*60).ToString(cul);
-				c=((((b==""?0:double.Parse(b,cul))-Math.Floor((double)(b==""?0:double.Parse(b,cul))))*60)).ToString(cul);
-				__main_numradeg.Value=(decimal)((int)(Math.Floor((double)(a==""?0:double.Parse(a,cul)))));
-				__main_numramin.Value=(decimal)((int)(Math.Floor((double)(b==""?0:double.Parse(b,cul)))));
-				__main_numrasec.Value=(decimal)((int)(Math.Floor((double)(c==""?0:double.Parse(c,cul)))));
+				c=((((b==""?0:double.Parse(b,cul))-Math.Floor((b==""?0:double.Parse(b,cul))))*60)).ToString(cul);
+				__main_numradeg.Value=((int)(Math.Floor((a==""?0:double.Parse(a,cul)))));
+				__main_numramin.Value=((int)(Math.Floor((b==""?0:double.Parse(b,cul)))));
+				__main_numrasec.Value=((int)(Math.Floor((c==""?0:double.Parse(c,cul)))));
 				return "";
 			}catch (Exception e){
 				ShowError(e,"__main_decra2numval");
@@ -266,13 +266,13 @@ namespace Dbasic {
 				}
 				var__main_database="false";
 				var__main_scope="true";
-				var__main_dssfile=(__main_alfiles[(int)(double)__main_lstfiles.SelectedIndex]).ToString();
+				var__main_dssfile=(__main_alfiles[__main_lstfiles.SelectedIndex]).ToString();
 				__main_getimagedata(var__main_dssfile);
 				var__main_banner=" *** "+(var__main_img_data.Replace("\r\n","  "))+' '.ToString(cul)+' '.ToString(cul)+' '.ToString(cul)+' '.ToString(cul);
-				var__main_dssfile=(__main_alfiles[(int)(double)__main_lstfiles.SelectedIndex]).ToString();
+				var__main_dssfile=(__main_alfiles[__main_lstfiles.SelectedIndex]).ToString();
 				var__main_zoom=var__main_minzoom;
 				__main_imgmag.MyBitmap=(this.Other.GetBitmapFromString(""));
-				a=((string[])var__main_filedata)[1];
+				a=var__main_filedata[1];
 				__main_imgbutthead.Text=(a==null?"":a).ToUpper(cul)+" ("+var__main_zoom+"%)";
 				__main_drawdssimage();
 				__main_frmimage.show();
@@ -341,15 +341,15 @@ namespace Dbasic {
 					var__main_inv="0";var__main_invert="";
 				}
 				if (__main_cmblut.SelectedIndex<10){
-					var__main_lut=(__main_cmblut.Items[(int)(double)__main_cmblut.SelectedIndex]).ToString();
+					var__main_lut=(__main_cmblut.Items[__main_cmblut.SelectedIndex]).ToString();
 				}else {
-					var__main_lut=("colortables/"+(__main_cmblut.Items[(int)(double)__main_cmblut.SelectedIndex]).ToString().ToLower(cul))+".bin";
+					var__main_lut=("colortables/"+(__main_cmblut.Items[__main_cmblut.SelectedIndex]).ToString().ToLower(cul))+".bin";
 				}
-				var__main_scaling=(__main_cmbscaling.Items[(int)(double)__main_cmbscaling.SelectedIndex]).ToString();
+				var__main_scaling=(__main_cmbscaling.Items[__main_cmbscaling.SelectedIndex]).ToString();
 				if ((__main_chkgrid.Checked).ToString(cul).ToLower(cul)=="true"){
 					c="&Grid=&Gridlabels=1";
 				}
-				var__main_dssfile=(b4pdir+"\\dss\\")+__main_txtposition.Text+"-"+var__main_size+"-"+var__main_scaling+"-"+(__main_cmblut.Items[(int)(double)__main_cmblut.SelectedIndex]).ToString()+"-"+var__main_rot+"-"+var__main_inv+".jpg";
+				var__main_dssfile=(b4pdir+"\\dss\\")+__main_txtposition.Text+"-"+var__main_size+"-"+var__main_scaling+"-"+(__main_cmblut.Items[__main_cmblut.SelectedIndex]).ToString()+"-"+var__main_rot+"-"+var__main_inv+".jpg";
 				var__main_dssurl="http://skyview.gsfc.nasa.gov/cgi-bin/runquery.pl?survey=DSS2IR&coordinates=J2000.0&Resolver=SIMBAD-NED&projection=Tan&Scaling="+var__main_scaling+"&sampler=NN&lut="+var__main_lut+"&size="+var__main_size+","+var__main_size+"&pixels=480&Rotation="+var__main_rot+"&position="+var__main_position+c+var__main_invert;
 				return "";
 			}catch (Exception e){

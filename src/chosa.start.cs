@@ -45,15 +45,15 @@ string var__main_f="";
 string var__main_fp="";
 string var__main_xp="";
 try{
-var__main_fp=(Math.Floor((double)Math.Abs((var__main_x==""?0:double.Parse(var__main_x,cul))))).ToString(cul);
+var__main_fp=(Math.Floor(Math.Abs((var__main_x==""?0:double.Parse(var__main_x,cul))))).ToString(cul);
 var__main_f=((Math.Abs((var__main_x==""?0:double.Parse(var__main_x,cul))) - (var__main_fp==""?0:double.Parse(var__main_fp,cul))) * 60).ToString(cul);
-var__main_xp=(((var__main_f==""?0:double.Parse(var__main_f,cul)) - Math.Floor((double)(var__main_f==""?0:double.Parse(var__main_f,cul)))) * 60).ToString(cul);
+var__main_xp=(((var__main_f==""?0:double.Parse(var__main_f,cul)) - Math.Floor((var__main_f==""?0:double.Parse(var__main_f,cul)))) * 60).ToString(cul);
 if((var__main_x==""?0:double.Parse(var__main_x,cul))<0){
 var__main_fp=(-(var__main_fp==""?0:double.Parse(var__main_fp,cul))).ToString(cul);
 }//end if
-__main_numdecdeg.Value=((int)Math.Floor((double)(var__main_fp==""?0:double.Parse(var__main_fp,cul))));
-__main_numdecmin.Value=((int)Math.Floor((double)(var__main_f==""?0:double.Parse(var__main_f,cul))));
-__main_numdecsec.Value=((int)Math.Floor((double)(var__main_xp==""?0:double.Parse(var__main_xp,cul))));
+__main_numdecdeg.Value=((int)Math.Floor((var__main_fp==""?0:double.Parse(var__main_fp,cul))));
+__main_numdecmin.Value=((int)Math.Floor((var__main_f==""?0:double.Parse(var__main_f,cul))));
+__main_numdecsec.Value=((int)Math.Floor((var__main_xp==""?0:double.Parse(var__main_xp,cul))));
 if((var__main_x==""?0:double.Parse(var__main_x,cul))<0 && __main_numdecdeg.Value==0){
 if(__main_numdecmin.Value>0){__main_numdecmin.Value=-__main_numdecmin.Value;}else{__main_numdecsec.Value=-__main_numdecsec.Value;}
 }//end if
@@ -167,7 +167,7 @@ transColor=var__main_d;
 foreBrush.Color=var__main_d;
 __main_frmimage.ForeLayer=(("true".ToLower(cul))=="true");
 htControls.Remove("__main_flb");
-__main_flb=new FormLib.FormLib((System.Windows.Forms.Form)((object)CEnhancedObject.GetControlStringOrRef("main","frmOffline")),this);
+__main_flb=new FormLib.FormLib((System.Windows.Forms.Form)CEnhancedObject.GetControlStringOrRef("main","frmOffline"),this);
 htControls.Add("__main_flb",__main_flb);
 if(!CEnhancedObject.htShemotAzamim.Contains(__main_flb)){
 CEnhancedObject.htShemotAzamim.Add(__main_flb,"__main_flb");
@@ -277,8 +277,8 @@ __main_labinfo.Text=var__main_img_data;
 __main_imginfopic.MyBitmap=this.Other.GetBitmapFromString(var__main_dssfile);
 __main_juliandate((System.DateTime.Now.Ticks).ToString(cul));
 __main_azimuth(var__main_raz,var__main_dez);
-var__main_front="Azimuth: " + (((var__main_num="N1".ToLower(cul))[0]=='d'?(int)((int)((var__main_az==""?0:double.Parse(var__main_az,cul)) * (var__main_rad==""?0:double.Parse(var__main_rad,cul)))):(var__main_az==""?0:double.Parse(var__main_az,cul)) * (var__main_rad==""?0:double.Parse(var__main_rad,cul))).ToString(var__main_num,cul)) + '°'.ToString(cul) + "\r\n";
-var__main_front=var__main_front + "Altitude: " + (((var__main_ndm="N1".ToLower(cul))[0]=='d'?(int)((int)((var__main_ho==""?0:double.Parse(var__main_ho,cul)) * (var__main_rad==""?0:double.Parse(var__main_rad,cul)))):(var__main_ho==""?0:double.Parse(var__main_ho,cul)) * (var__main_rad==""?0:double.Parse(var__main_rad,cul))).ToString(var__main_ndm,cul)) + '°'.ToString(cul) + "\r\n";
+var__main_front="Azimuth: " + (((var__main_num="N1".ToLower(cul))[0]=='d'?((int)((var__main_az==""?0:double.Parse(var__main_az,cul)) * (var__main_rad==""?0:double.Parse(var__main_rad,cul)))):(var__main_az==""?0:double.Parse(var__main_az,cul)) * (var__main_rad==""?0:double.Parse(var__main_rad,cul))).ToString(var__main_num,cul)) + '°'.ToString(cul) + "\r\n";
+var__main_front=var__main_front + "Altitude: " + (((var__main_ndm="N1".ToLower(cul))[0]=='d'?((int)((var__main_ho==""?0:double.Parse(var__main_ho,cul)) * (var__main_rad==""?0:double.Parse(var__main_rad,cul)))):(var__main_ho==""?0:double.Parse(var__main_ho,cul)) * (var__main_rad==""?0:double.Parse(var__main_rad,cul))).ToString(var__main_ndm,cul)) + '°'.ToString(cul) + "\r\n";
 var__main_front=var__main_front + "PA: " + (Math.Round((double.Parse(__main_parallacticangle(var__main_raz,var__main_dez),cul)) * (var__main_rad==""?0:double.Parse(var__main_rad,cul)),1)).ToString(cul) + '°'.ToString(cul) + "\r\n";
 var__main_front=var__main_front + "HA: " + __main_hours2hhmm(((double.Parse(__main_pai(((var__main_sl==""?0:double.Parse(var__main_sl,cul))-(var__main_raz==""?0:double.Parse(var__main_raz,cul))).ToString(cul)),cul) / 15) * (var__main_rad==""?0:double.Parse(var__main_rad,cul))).ToString(cul)) + "\r\n\r\n";
 __main_riseset(var__main_raz,var__main_dez,"0",var__main_geo_alt);

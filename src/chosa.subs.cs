@@ -92,7 +92,7 @@ namespace Dbasic {
 				var__main_banner=" *** "+(var__main_img_data.Replace("\r\n","  "))+' '.ToString(cul)+' '.ToString(cul)+' '.ToString(cul)+' '.ToString(cul);
 				var__main_zoom=var__main_minzoom;
 				__main_imgmag.MyBitmap=(this.Other.GetBitmapFromString(""));
-				a=((string[])var__main_filedata)[1];
+				a=var__main_filedata[1];
 				__main_imgbutthead.Text=(a==null?"":a).ToUpper(cul)+" ("+var__main_zoom+"%)";
 				if (__main_drawdssimage()=="false"){
 					return "";
@@ -300,7 +300,7 @@ namespace Dbasic {
 				w=(((var__main_x2==""?0:double.Parse(var__main_x2,cul))-(var__main_x1==""?0:double.Parse(var__main_x1,cul)))*100/(var__main_zoom==""?0:double.Parse(var__main_zoom,cul))).ToString(cul);
 				h=(((var__main_y2==""?0:double.Parse(var__main_y2,cul))-(var__main_y1==""?0:double.Parse(var__main_y1,cul)))*100/(var__main_zoom==""?0:double.Parse(var__main_zoom,cul))).ToString(cul);
 				__main_frmimage.drawImage(__main_frmimage.graphics,this.Other.GetBitmapFromString(__main_dr.CopyImage(__main_imgorig.MyBitmap,(int)((__main_imgorig.MyBitmap.Width-(w==""?0:double.Parse(w,cul)))/2),(int)((__main_imgorig.MyBitmap.Height-(h==""?0:double.Parse(h,cul)))/2),(int)(w==""?0:double.Parse(w,cul)),(int)(h==""?0:double.Parse(h,cul)))),(int)(var__main_x1==""?0:double.Parse(var__main_x1,cul)),(int)(var__main_y1==""?0:double.Parse(var__main_y1,cul)),(int)(var__main_x2==""?0:double.Parse(var__main_x2,cul)),(int)(var__main_y2==""?0:double.Parse(var__main_y2,cul)));
-				a=((string[])var__main_filedata)[1];
+				a=var__main_filedata[1];
 				__main_imgbutthead.Text=(a==null?"":a).ToUpper(cul)+" ("+var__main_zoom+"%)";
 				return "";
 			}catch (Exception e){
@@ -342,7 +342,7 @@ namespace Dbasic {
 			try {
 				__main_frmimage.drawImage(__main_frmimage.graphics,this.Other.GetBitmapFromString(new System.Drawing.Bitmap(__main_imgorig.MyBitmap)),(int)(var__main_x1==""?0:double.Parse(var__main_x1,cul)),(int)(var__main_y1==""?0:double.Parse(var__main_y1,cul)),(int)(var__main_x2==""?0:double.Parse(var__main_x2,cul)),(int)(var__main_y2==""?0:double.Parse(var__main_y2,cul)));
 				var__main_zoom=var__main_minzoom;
-				a=((string[])var__main_filedata)[1];
+				a=var__main_filedata[1];
 				__main_imgbutthead.Text=(a==null?"":a).ToUpper(cul)+" ("+var__main_zoom+"%)";
 				return "";
 			}catch (Exception e){
@@ -384,7 +384,7 @@ namespace Dbasic {
 		}
 		private string __main_pai (string var__main_x){
 			try {
-				return (((var__main_x==""?0:double.Parse(var__main_x,cul))-Math.Floor((double)((var__main_x==""?0:double.Parse(var__main_x,cul))/(var__main_pi2==""?0:double.Parse(var__main_pi2,cul))))*(var__main_pi2==""?0:double.Parse(var__main_pi2,cul)))).ToString(cul);
+				return (((var__main_x==""?0:double.Parse(var__main_x,cul))-Math.Floor(((var__main_x==""?0:double.Parse(var__main_x,cul))/(var__main_pi2==""?0:double.Parse(var__main_pi2,cul))))*(var__main_pi2==""?0:double.Parse(var__main_pi2,cul)))).ToString(cul);
 			}catch (Exception e){
 				ShowError(e,"__main_pai");
 				return "";
@@ -394,8 +394,8 @@ namespace Dbasic {
 			String m= "";
 			try {
 				m=(Math.Round((var__main_h==""?0:double.Parse(var__main_h,cul))*60)).ToString(cul);
-				m=((m==""?0:double.Parse(m,cul))-Math.Floor((double)((m==""?0:double.Parse(m,cul))/1440))*1440).ToString(cul);
-				return (Math.Floor((double)((m==""?0:double.Parse(m,cul))/60))).ToString("00",cul)+":"+((m==""?0:double.Parse(m,cul))%60).ToString("00",cul);
+				m=((m==""?0:double.Parse(m,cul))-Math.Floor(((m==""?0:double.Parse(m,cul))/1440))*1440).ToString(cul);
+				return (Math.Floor(((m==""?0:double.Parse(m,cul))/60))).ToString("00",cul)+":"+((m==""?0:double.Parse(m,cul))%60).ToString("00",cul);
 			}catch (Exception e){
 				ShowError(e,"__main_hours2hhmm");
 				return "";
@@ -405,8 +405,8 @@ namespace Dbasic {
 			String s= "";
 			try {
 				s=(Math.Round((var__main_h==""?0:double.Parse(var__main_h,cul))*3600)).ToString(cul);
-				s=((s==""?0:double.Parse(s,cul))-Math.Floor((double)((s==""?0:double.Parse(s,cul))/86400))*86400).ToString(cul);
-				return (Math.Floor((double)((s==""?0:double.Parse(s,cul))/3600))).ToString("00",cul)+":"+(Math.Floor((double)((s==""?0:double.Parse(s,cul))/60))%60).ToString("00",cul)+":"+((s==""?0:double.Parse(s,cul))%60).ToString("00",cul);
+				s=((s==""?0:double.Parse(s,cul))-Math.Floor(((s==""?0:double.Parse(s,cul))/86400))*86400).ToString(cul);
+				return (Math.Floor(((s==""?0:double.Parse(s,cul))/3600))).ToString("00",cul)+":"+(Math.Floor(((s==""?0:double.Parse(s,cul))/60))%60).ToString("00",cul)+":"+((s==""?0:double.Parse(s,cul))%60).ToString("00",cul);
 			}catch (Exception e){
 				ShowError(e,"__main_hours2hhmmss");
 				return "";
@@ -424,7 +424,7 @@ namespace Dbasic {
 			String s= "";
 			try {
 				s=(Math.Round(Math.Abs((var__main_deg==""?0:double.Parse(var__main_deg,cul)))*3600)).ToString(cul);
-				return ((var__main_deg==""?0:double.Parse(var__main_deg,cul))<0?"-":"+")+(Math.Floor((double)((s==""?0:double.Parse(s,cul))/3600))).ToString("00",cul)+'°'.ToString(cul)+(Math.Floor((double)((s==""?0:double.Parse(s,cul))/60))%60).ToString("00",cul)+"'"+((s==""?0:double.Parse(s,cul))%60).ToString("00",cul)+'"'.ToString(cul);
+				return ((var__main_deg==""?0:double.Parse(var__main_deg,cul))<0?"-":"+")+(Math.Floor(((s==""?0:double.Parse(s,cul))/3600))).ToString("00",cul)+'°'.ToString(cul)+(Math.Floor(((s==""?0:double.Parse(s,cul))/60))%60).ToString("00",cul)+"'"+((s==""?0:double.Parse(s,cul))%60).ToString("00",cul)+'"'.ToString(cul);
 			}catch (Exception e){
 				ShowError(e,"__main_degreede");
 				return "";
