@@ -15,15 +15,15 @@ namespace Dbasic {
 			}
 		}
 		private string __main_extractdata (string var__main_x, string var__main_p1, string var__main_p2){
-			String a= "";
-			String b= "";
-			String c= "";
+			String length= "";
+			String end= "";
+			String start= "";
 			try {
-				a=(var__main_p1.Length).ToString(cul);
-				c=(var__main_x.IndexOf(var__main_p1,0)).ToString(cul);
-				if ((c==""?0:double.Parse(c,cul))>-1){
-					b=(var__main_x.IndexOf(var__main_p2,(int)((c==""?0:double.Parse(c,cul))+(a==""?0:double.Parse(a,cul))))).ToString(cul);
-					return (this.Other.SubString(var__main_x,(int)((c==""?0:double.Parse(c,cul))+(a==""?0:double.Parse(a,cul))),(int)((b==""?0:double.Parse(b,cul))-((c==""?0:double.Parse(c,cul))+(a==""?0:double.Parse(a,cul))))));
+				length=(var__main_p1.Length).ToString(cul);
+				start=(var__main_x.IndexOf(var__main_p1,0)).ToString(cul);
+				if ((start==""?0:double.Parse(start,cul))>-1){
+					end=(var__main_x.IndexOf(var__main_p2,(int)((start==""?0:double.Parse(start,cul))+(length==""?0:double.Parse(length,cul))))).ToString(cul);
+					return (this.Other.SubString(var__main_x,(int)((start==""?0:double.Parse(start,cul))+(length==""?0:double.Parse(length,cul))),(int)((end==""?0:double.Parse(end,cul))-((start==""?0:double.Parse(start,cul))+(length==""?0:double.Parse(length,cul))))));
 				}else{
 					return "";
 				}
@@ -138,17 +138,17 @@ namespace Dbasic {
 			}
 		}
 		private string __main_decra2numval (string var__main_x){
-			String a= "";
-			String b= "";
-			String c= "";
+			String hours= "";
+			String minutes= "";
+			String seconds= "";
 			try {
 				var__main_x=((var__main_x==""?0:double.Parse(var__main_x,cul))/15).ToString(cul);
-				a=(Math.Floor((var__main_x==""?0:double.Parse(var__main_x,cul)))).ToString(cul);
-				b=(((var__main_x==""?0:double.Parse(var__main_x,cul))-(a==""?0:double.Parse(a,cul)))*60).ToString(cul);
-				c=((((b==""?0:double.Parse(b,cul))-Math.Floor((b==""?0:double.Parse(b,cul))))*60)).ToString(cul);
-				__main_numradeg.Value=((int)(Math.Floor((a==""?0:double.Parse(a,cul)))));
-				__main_numramin.Value=((int)(Math.Floor((b==""?0:double.Parse(b,cul)))));
-				__main_numrasec.Value=((int)(Math.Floor((c==""?0:double.Parse(c,cul)))));
+				hours=(Math.Floor((var__main_x==""?0:double.Parse(var__main_x,cul)))).ToString(cul);
+				minutes=(((var__main_x==""?0:double.Parse(var__main_x,cul))-(hours==""?0:double.Parse(hours,cul)))*60).ToString(cul);
+				seconds=((((minutes==""?0:double.Parse(minutes,cul))-Math.Floor((minutes==""?0:double.Parse(minutes,cul))))*60)).ToString(cul);
+				__main_numradeg.Value=((int)(Math.Floor((hours==""?0:double.Parse(hours,cul)))));
+				__main_numramin.Value=((int)(Math.Floor((minutes==""?0:double.Parse(minutes,cul)))));
+				__main_numrasec.Value=((int)(Math.Floor((seconds==""?0:double.Parse(seconds,cul)))));
 				return "";
 			}catch (Exception e){
 				ShowError(e,"__main_decra2numval");
@@ -322,17 +322,15 @@ namespace Dbasic {
 			}
 		}
 		private string __main_buildurl (){
-			String a= "";
-			String b= "";
-			String c= "";
+			String grid= "";
 			try {
 				var__main_position=__main_txtposition.Text;
 				var__main_size=(__main_numfov.Value).ToString(cul);
 				if ((__main_radmin.Checked).ToString(cul).ToLower(cul)=="true"){
-					var__main_size=((var__main_size==""?0:double.Parse(var__main_size,cul))/60).ToString((a="N4".ToLower(cul)),cul);
+					var__main_size=((var__main_size==""?0:double.Parse(var__main_size,cul))/60).ToString("N4".ToLower(cul),cul);
 				}
 				if ((__main_radsec.Checked).ToString(cul).ToLower(cul)=="true"){
-					var__main_size=((var__main_size==""?0:double.Parse(var__main_size,cul))/3600).ToString((b="N4".ToLower(cul)),cul);
+					var__main_size=((var__main_size==""?0:double.Parse(var__main_size,cul))/3600).ToString("N4".ToLower(cul),cul);
 				}
 				var__main_rot=(__main_numrotation.Value).ToString(cul);
 				if ((__main_chkinvert.Checked).ToString(cul).ToLower(cul)=="true"){
@@ -347,10 +345,10 @@ namespace Dbasic {
 				}
 				var__main_scaling=(__main_cmbscaling.Items[__main_cmbscaling.SelectedIndex]).ToString();
 				if ((__main_chkgrid.Checked).ToString(cul).ToLower(cul)=="true"){
-					c="&Grid=&Gridlabels=1";
+					grid="&Grid=&Gridlabels=1";
 				}
 				var__main_dssfile=(b4pdir+"\\dss\\")+__main_txtposition.Text+"-"+var__main_size+"-"+var__main_scaling+"-"+(__main_cmblut.Items[__main_cmblut.SelectedIndex]).ToString()+"-"+var__main_rot+"-"+var__main_inv+".jpg";
-				var__main_dssurl="http://skyview.gsfc.nasa.gov/cgi-bin/runquery.pl?survey=DSS2IR&coordinates=J2000.0&Resolver=SIMBAD-NED&projection=Tan&Scaling="+var__main_scaling+"&sampler=NN&lut="+var__main_lut+"&size="+var__main_size+","+var__main_size+"&pixels=480&Rotation="+var__main_rot+"&position="+var__main_position+c+var__main_invert;
+				var__main_dssurl="http://skyview.gsfc.nasa.gov/cgi-bin/runquery.pl?survey=DSS2IR&coordinates=J2000.0&Resolver=SIMBAD-NED&projection=Tan&Scaling="+var__main_scaling+"&sampler=NN&lut="+var__main_lut+"&size="+var__main_size+","+var__main_size+"&pixels=480&Rotation="+var__main_rot+"&position="+var__main_position+grid+var__main_invert;
 				return "";
 			}catch (Exception e){
 				ShowError(e,"__main_buildurl");
