@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Chosa.Tests
 {
-	// One test a job (shared/JOBS.md), through the program as Main starts it.
+	// One test for each job the program offers, through the program as Main starts it.
 	public class JobTests
 	{
 		static void Write(string file, params string[] lines) { File.WriteAllLines(Path.Combine(Ui.Dir, file), lines); }
