@@ -237,6 +237,9 @@ namespace Dbasic.EnhancedControls
 		public CEnhancedNumUpDown(b4p program) { this.program = program; }
 
 		public void AddEvents() { ValueChanged += program.Event(name, "valuechanged"); }
+
+		// Mono leaves ChangingText set when a set Value leaves the text as it was; the next typed number was then lost.
+		protected override void UpdateEditText() { base.UpdateEditText(); ChangingText = false; }
 	}
 
 	public class CEnhancedPanel : Panel

@@ -100,14 +100,15 @@ namespace Chosa.Tests
 				Assert.True(p.Get<Panel>("panradec").Visible);
 				string[] spinners = { "numradeg", "numramin", "numrasec", "numdecdeg", "numdecmin", "numdecsec" };
 				Assert.Equal(new decimal[] { 0, 42, 44, 41, 16, 9 }, spinners.Select(n => p.Get<NumericUpDown>(n).Value));
+				p.Get<NumericUpDown>("numradeg").Text = "3"; // typed over the 0 the panel set over 0
 				p.Get<NumericUpDown>("numdecdeg").Value = -41;
 				p.Click("imgbuttrdok");
-				Assert.Equal("10.6833,-41.2692", p.Get<TextBox>("txtposition").Text);
+				Assert.Equal("55.6833,-41.2692", p.Get<TextBox>("txtposition").Text);
 				Assert.False(p.Get<Panel>("panradec").Visible);
 				p.Click("imgbuttrd");
 				p.Click("imgbutteqtcancel");
 				Assert.False(p.Get<Panel>("panradec").Visible);
-				Assert.Equal("10.6833,-41.2692", p.Get<TextBox>("txtposition").Text);
+				Assert.Equal("55.6833,-41.2692", p.Get<TextBox>("txtposition").Text);
 				Download(p, "10,-0.5");
 				p.Click("imgbuttrd");
 				Assert.Equal(new decimal[] { 0, -30, 0 }, spinners.Skip(3).Select(n => p.Get<NumericUpDown>(n).Value));
